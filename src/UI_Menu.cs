@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class UI_Menu : MonoBehaviour
+{
+    public GameObject obj = null;
+    public GameObject close = null;
+    public UISprite st_num_01 = null;
+
+    public void Init()
+    {
+        // Only the last digit is kept, so stage 12 shows "stage_num_02".
+        int b = SingletonMonoBehaviour<GameManager>.Instance.stage_num % 10;
+        st_num_01.spriteName = "stage_num_0" + b;
+    }
+
+    public void MenuChange(bool enable)
+    {
+        obj.SetActive(enable);
+    }
+}
