@@ -70,7 +70,7 @@ public class Manager03:GameManager {
     private string move_num = string.Empty;
     public string move_answer;
 
-    public St03_Input_01 st03_input_01 = null;
+    public St01_Input st03_input_01 = null;
     public GameObject st03_input_obj_01 = null;
     public GameObject[] st03_input_btns_01;
     private IEnumerator invoke_check_01;

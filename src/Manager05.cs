@@ -52,12 +52,12 @@ public class Manager05 : GameManager
 	public GameObject st05_headbucket_dummy;
 	public GameObject[] st05_headbucket;
 
-	[SerializeField, Space (16f)] public St05_Input_01 st05_input_01;
+	[SerializeField, Space (16f)] public St01_Input st05_input_01;
 	public GameObject st05_input_obj_01;
 	public GameObject[] st05_input_btns_01;
 	IEnumerator invoke_check_01;
 
-	public St05_Input_02 st05_input_02;
+	public St08_Input st05_input_02;
 	public GameObject st05_input_obj_02;
 	public GameObject[] st05_input_btns_02;
 
