@@ -141,8 +141,10 @@ public static class Player
         state += " | close-up " + (game.up_screen.now_up == string.Empty ? "-" : game.up_screen.now_up);
         state += " | " + (game.ui.tool.bottom.text_frame.activeSelf ? game.ui.chara.name_labels.text + "「" + game.ui.text.text_labels.text + "」" : "-");
         state += " | items " + string.Join(" ", game.item.box_state.Where(s => s != string.Empty).Select(s => game.item.item_state.StartsWith(s) ? "*" + s : s));
-        if (game.ui.clear.obj.activeSelf) state += " | clear panel shown";
-        if (PlayerPrefs.GetInt(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name) == 1) state += " | stage saved";
+        if (game.stage_num != -1 && game.ui.clear.obj.activeSelf) state += " | clear panel shown";
+        if (game.stage_num != -1 && PlayerPrefs.GetInt(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name) == 1) state += " | stage saved";
+        // The blank scene starts with every object shown: the result counts from ResultShow on.
+        if (game is EndingManager ending && PlayerPrefs.GetString("CheckEnding") == "true") state += " | result " + (ending.result_obj.activeSelf ? "shown" : "closed");
         output.WriteLine(state);
     }
 }
