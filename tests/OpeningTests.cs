@@ -1,18 +1,21 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class OpeningTests
 {
     [Fact]
-    public void BackStopsTheMusicAndLoadsStage01Once()
+    public void IntroThenOneBackLoadsStage01()
     {
-        Assert.True(Player.Load("Opening", TextWriter.Null));
-        Assert.Equal("Opening 0", GameManager.Instance.ui.text.text_labels.text);
-        Player.Do("back", TextWriter.Null);
-        Assert.Contains("music stop opening", Host.log);
-        Assert.IsType<Manager01>(GameManager.Instance);
+        Play.Load("Opening");
+        Assert.Equal("Opening 0", Play.Text);
+        Assert.Equal("opening", AudioController.music);
+
+        Play.Game.btn.BottomBtn("back");
+        Play.Game.btn.BottomBtn("back");
+        Host.Run();
+        Assert.Single(Host.log, "music stop opening");
+        Assert.Single(Host.log, line => line.StartsWith("scene Stage01"));
+        Assert.IsType<Manager01>(Play.Game);
+        Assert.Equal("Intro 0", Play.Text);
     }
 }

@@ -1,0 +1,26 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Loads scenes and gives commands the way the example does.</summary>
+static class Play
+{
+    public static GameManager Game { get { return GameManager.Instance; } }
+    public static string Text { get { return Game.ui.text.text_labels.text; } }
+
+    /// <summary>Starts a scene afresh: no saved prefs, an empty log.</summary>
+    public static void Load(string scene)
+    {
+        PlayerPrefs.DeleteAll();
+        Host.log.Clear();
+        Assert.True(Player.Load(scene, TextWriter.Null));
+    }
+
+    public static void Do(params string[] commands)
+    {
+        foreach (var command in commands) Player.Do(command, TextWriter.Null);
+        Assert.DoesNotContain(Host.log, line => line.StartsWith("error"));
+    }
+}
