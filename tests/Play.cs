@@ -1,5 +1,8 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.Events;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -16,6 +19,13 @@ static class Play
         PlayerPrefs.DeleteAll();
         Host.log.Clear();
         Assert.True(Player.Load(scene, TextWriter.Null));
+    }
+
+    /// <summary>Adds to the named event of a component a listener that notes its name, as the inspector would wire it.</summary>
+    public static void Wire(Component component, string field, List<string> fired)
+    {
+        var e = (UnityEvent)component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(component);
+        e.AddListener(() => fired.Add(field));
     }
 
     public static void Do(params string[] commands)

@@ -1,0 +1,101 @@
+using System.IO;
+using System.Net;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class ClearTests
+{
+    static void Stage01()
+    {
+        Play.Load("Stage01");
+        Play.Do("next", "next", "back", "back");
+    }
+
+    [Fact]
+    public void StageClearSendsSavesAndShowsThePanel()
+    {
+        Stage01();
+        var game = Play.Game;
+        game.ads_limiter = true;
+        Play.Do("tap Sc00_House");
+        using (var listener = new HttpListener())
+        {
+            listener.Prefixes.Add("http://localhost:8765/");
+            listener.Start();
+            var body = Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                string text = new StreamReader(context.Request.InputStream).ReadToEnd();
+                context.Response.Close();
+                return text;
+            });
+            game.StartCoroutine(game.StageClear());
+            Host.Run();
+            Assert.Equal("stage=Stage01", body.Result);
+        }
+        Assert.Contains("post http://localhost:8765/clear", Host.log);
+        Assert.Equal(string.Empty, AudioController.music);
+        Assert.Equal(string.Empty, game.up_screen.now_up);
+        Assert.Empty(AdManager.Instance.banners);
+        Assert.False(game.ads_limiter);
+        Assert.Equal(1, PlayerPrefs.GetInt("Stage01"));
+        Assert.True(game.ui.clear.obj.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(0, false)]
+    [InlineData(1, true)]
+    public void JointHidesTheClearPanelOnlyInClearMode0(int clear_mode, bool panel_stays)
+    {
+        Stage01();
+        var game = Play.Game;
+        game.StartCoroutine(game.StageClear());
+        Host.Run();
+        PlayerPrefs.SetInt("clear_mode", clear_mode);
+        game.btn.system_limiter = true;
+        game.btn.SystemBtn("joint");
+        Assert.False(game.ui.joint.obj.activeSelf);
+        game.btn.system_limiter = false;
+        game.btn.SystemBtn("joint");
+        Host.Run();
+        Assert.Equal(panel_stays, game.ui.clear.obj.activeSelf);
+        Assert.True(game.ui.joint.obj.activeSelf);
+        Assert.Contains("レクタングル", AdManager.Instance.rectangles);
+    }
+
+    [Fact]
+    public void RetryReloadsTheStageAfterTheFade()
+    {
+        Stage01();
+        var game = Play.Game;
+        game.btn.SystemBtn("Retry");
+        Assert.True(game.btn.top_limiter && game.btn.bottom_limiter && game.btn.system_limiter);
+        Host.log.Clear();
+        Host.Run();
+        Assert.StartsWith("scene Stage01", Host.log[0]);
+        Assert.False(Play.Game.btn.bottom_limiter);
+    }
+
+    [Fact]
+    public void PauseAndResumeWithAdsOn()
+    {
+        Stage01();
+        Host.log.Clear();
+        Play.Do("pause", "resume");
+        Assert.Equal(new[] { "audio pause", "audio resume", "interstitial" }, Host.log);
+        Play.Game.ads_limiter = true;
+        AdUtility.IsAd = false;
+        Host.log.Clear();
+        Play.Do("pause", "resume");
+        Assert.Empty(Host.log);
+        AdUtility.IsAd = true;
+        Play.Do("resume");
+        Assert.Equal(new[] { "audio resume" }, Host.log);
+
+        Play.Load("Opening");
+        Host.log.Clear();
+        Play.Do("resume");
+        Assert.Empty(Host.log);
+    }
+}
