@@ -35,4 +35,79 @@ public class StageTests
         Play.Do("tap St01_Balloon_04", "back");
         Cleared("Stage01");
     }
+
+    [Fact]
+    public void Stage06()
+    {
+        Play.Load("Stage06");
+        Play.Do("back", "right", "back");
+
+        Play.Do("tap St06_Seaweed");
+        Assert.Equal("Stage 6", Play.Text);
+        Play.Do("tap St06_Crab");
+        Assert.Equal("item_crab_01", Play.Game.item.item_state);
+        Play.Do("back", "back", "tap St06_Seaweed");
+        Assert.Equal("Stage 4", Play.Text);
+        Assert.Contains("sound scissors_01", Host.log);
+
+        Play.Do("call InputAction01 0");
+        Assert.DoesNotContain("sound unlock_01", Host.log);
+        foreach (var n in new[] { 0, 1, 3, 3, 3 }) Play.Do("call InputAction01 " + n);
+        Assert.Contains("sound unlock_01", Host.log);
+
+        Play.Do("tap St06_Shell", "back", "back", "left", "right");
+        Assert.Equal("Clear 0", Play.Text);
+        Play.Do("back", "back");
+        Cleared("Stage06");
+    }
+
+    [Fact]
+    public void Stage07()
+    {
+        Play.Load("Stage07");
+        Play.Do("next", "back", "back");
+
+        Play.Do("tap Sc08_Set_Stone");
+        Assert.Equal("Common_01 4", Play.Text);
+        Play.Do("tap St07_Items");
+        Assert.Equal(new[] { "item_star_01", "item_shell_02" }, Play.Game.item.box_state[..2]);
+        Play.Do("back", "back", "item 0", "tap Sc08_Set_Stone");
+        Assert.Equal("Common_01 0", Play.Text);
+        Assert.False(Play.Game.item.ItemHaving("item_star_01"));
+
+        Play.Do("back", "call InputAction01 0");
+        Assert.Single(Host.log, "sound unlock_01");
+        Play.Do("call InputAction01 2", "call InputAction01 2");
+        Assert.Equal(2, Host.log.FindAll(line => line == "sound unlock_01").Count);
+
+        Play.Do("back", "tap St07_Ukiwa", "back", "back", "tap Sc09_Octopus_02", "next", "back", "back", "tap Sc09_Dolphin");
+        Assert.Equal("Clear 0", Play.Text);
+        Play.Do("back", "back");
+        Cleared("Stage07");
+    }
+
+    [Fact]
+    public void Stage08()
+    {
+        Play.Load("Stage08");
+        Play.Do("back", "back");
+
+        Play.Do("tap St08_Bottle_01");
+        Assert.Equal("item_bottle_01", Play.Game.item.item_state);
+        Play.Do("next", "back", "back", "tap St08_IceKey_01");
+        Assert.Equal("Stage 4", Play.Text);
+        Play.Do("item 1", "tap Sc00_Water", "back", "back", "tap St08_IceKey_01");
+        Assert.True(Play.Game.item.ItemHaving("item_key_03"));
+
+        foreach (var n in new[] { 4, 3, 2, 1 }) Play.Do("call InputAction01 " + n);
+        Assert.Equal("Common_01 2", Play.Text);
+        foreach (var n in new[] { 1, 2, 2, 4 }) Play.Do("call InputAction01 " + n);
+        Assert.Equal("Common_01 0", Play.Text);
+
+        Play.Do("back", "tap St08_Scarf", "back", "back", "tap Sc06_Up_Snowman", "next", "next", "back", "back", "tap Sc04_Hamu");
+        Assert.Equal("Clear_01 0", Play.Text);
+        Play.Do("back", "back", "back", "back", "back");
+        Assert.Equal(1, PlayerPrefs.GetInt("Stage08"));
+        Assert.IsType<EndingManager>(Play.Game);
+    }
 }
