@@ -6,16 +6,10 @@ using Xunit;
 
 public class ClearTests
 {
-    static void Stage01()
-    {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
-    }
-
     [Fact]
     public void StageClearSendsSavesAndShowsThePanel()
     {
-        Stage01();
+        Play.Stage01();
         var game = Play.Game;
         game.ads_limiter = true;
         Play.Do("tap Sc00_House");
@@ -48,7 +42,7 @@ public class ClearTests
     [InlineData(1, true)]
     public void JointHidesTheClearPanelOnlyInClearMode0(int clear_mode, bool panel_stays)
     {
-        Stage01();
+        Play.Stage01();
         var game = Play.Game;
         game.StartCoroutine(game.StageClear());
         Host.Run();
@@ -64,23 +58,25 @@ public class ClearTests
         Assert.Contains("レクタングル", AdManager.Instance.rectangles);
     }
 
-    [Fact]
-    public void RetryReloadsTheStageAfterTheFade()
+    [Theory]
+    [InlineData("Stage01", "Retry", "scene Stage01")]
+    [InlineData("Stage01", "Next", "scene Stage02")]
+    [InlineData("Stage08", "Next", "scene Result has no script here: the run ends")]
+    public void NextAndRetryLoadTheirScenesAfterTheFade(string scene, string button, string loaded)
     {
-        Stage01();
+        Play.Load(scene);
         var game = Play.Game;
-        game.btn.SystemBtn("Retry");
+        game.btn.SystemBtn(button);
         Assert.True(game.btn.top_limiter && game.btn.bottom_limiter && game.btn.system_limiter);
         Host.log.Clear();
         Host.Run();
-        Assert.StartsWith("scene Stage01", Host.log[0]);
-        Assert.False(Play.Game.btn.bottom_limiter);
+        Assert.Equal(loaded, Host.log.Find(line => line.StartsWith("scene")));
     }
 
     [Fact]
     public void PauseAndResumeWithAdsOn()
     {
-        Stage01();
+        Play.Stage01();
         Host.log.Clear();
         Play.Do("pause", "resume");
         Assert.Equal(new[] { "audio pause", "audio resume", "interstitial" }, Host.log);

@@ -9,8 +9,7 @@ public class CloseUpTests
     [Fact]
     public void ShowChangeBackAndClose()
     {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
+        Play.Stage01();
         var game = Play.Game;
         var tool = game.ui.tool;
 
@@ -45,8 +44,7 @@ public class CloseUpTests
     [Fact]
     public void ChangeWithNothingOpenShowsAndLimitedAdsStay()
     {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
+        Play.Stage01();
         var game = Play.Game;
         game.ads_limiter = true;
         Host.log.Clear();
@@ -60,8 +58,7 @@ public class CloseUpTests
     [Fact]
     public void TapsWaitOutTheLimiter()
     {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
+        Play.Stage01();
         var house = Host.Make("Sc00_House");
         house.AddComponent<Collider>();
         Host.log.Clear();

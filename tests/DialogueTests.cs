@@ -15,16 +15,10 @@ public class DialogueTests
         Play.Game.stage_text.Add(new TextEvent { event_name = name, parameters = all });
     }
 
-    static void Stage01()
-    {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
-    }
-
     [Fact]
     public void ATapMidLineShowsTheWholeLineAndTheLastHandsOverToBack()
     {
-        Stage01();
+        Play.Stage01();
         var game = Play.Game;
         Add("Two", Line("first line"), Line("second"));
         game.TextShow("Two");
@@ -50,7 +44,7 @@ public class DialogueTests
     [Fact]
     public void WaitAndColourTags()
     {
-        Stage01();
+        Play.Stage01();
         Add("Tags", Line("a red word, slow", SelectCharacter.Zouta,
             new TextTag { target = "red/red word", tag_code = "[FF0000]" }, new TextTag { target = "slow", tag_code = "[w0.5]" }));
         float start = Time.time;
@@ -67,7 +61,7 @@ public class DialogueTests
     [Fact]
     public void AGimmickFiresOnTheLineATapBringsIn()
     {
-        Stage01();
+        Play.Stage01();
         Host.log.Clear();
         Play.Game.TextShow("Intro", 1);
         Play.Game.btn.BottomBtn("tap");
@@ -84,7 +78,7 @@ public class DialogueTests
     [Fact]
     public void FacesAndArmsChangeBySpeakerAndResetOnBack()
     {
-        Stage01();
+        Play.Stage01();
         var screen = Play.Game.screen;
         Add("Faces", Line("hello"), Line("ho ho", SelectCharacter.Santa, new TextTag { target = string.Empty, tag_code = "face2" }),
             Line("hi", SelectCharacter.Hamusuke, new TextTag { target = string.Empty, tag_code = "arm3" }));

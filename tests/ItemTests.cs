@@ -5,16 +5,10 @@ public class ItemTests
 {
     static ItemManager Item { get { return Play.Game.item; } }
 
-    static void Stage01()
-    {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
-    }
-
     [Fact]
     public void GetFillsTheFirstEmptySlotAndUseSelectsIt()
     {
-        Stage01();
+        Play.Stage01();
         Play.Game.ItemGet("item_key_01");
         Play.Game.ItemGet("item_broom_01", false);
         Assert.Equal(new[] { "item_key_01", "item_broom_01", "", "", "" }, Item.box_state);
@@ -32,7 +26,7 @@ public class ItemTests
     [Fact]
     public void SelectAgainOpensTheCloseUpWithItsDescription()
     {
-        Stage01();
+        Play.Stage01();
         Play.Game.ItemGet("item_key_01", false);
         Play.Game.ItemGet("item_broom_01", false);
         Play.Do("item 1");
@@ -56,7 +50,7 @@ public class ItemTests
     [Fact]
     public void UseAllEmptiesEverySlotOfTheItem()
     {
-        Stage01();
+        Play.Stage01();
         foreach (var name in new[] { "item_nuts_01", "item_key_01", "item_nuts_01" }) Play.Game.ItemGet(name, false);
         Play.Game.ItemAllUse("item_nuts_01");
         Assert.Equal(new[] { "", "item_key_01", "", "", "" }, Item.box_state);

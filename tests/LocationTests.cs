@@ -6,8 +6,7 @@ public class LocationTests
     [Fact]
     public void AFadeMoveSwitchesTheScreenOnlyUnderTheFade()
     {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
+        Play.Stage01();
         var game = Play.Game;
         var tool = game.ui.tool;
         game.LocationMove("1");

@@ -3,17 +3,11 @@ using Xunit;
 
 public class MenuTests
 {
-    static void Stage01()
-    {
-        Play.Load("Stage01");
-        Play.Do("next", "next", "back", "back");
-        Host.log.Clear();
-    }
-
     [Fact]
     public void MenuSwapsBannersForTheRectangleAndKeepsAnOpenCloseUpBlocked()
     {
-        Stage01();
+        Play.Stage01();
+        Host.log.Clear();
         var game = Play.Game;
         Play.Do("tap Sc00_House");
         Host.log.Clear();
@@ -34,7 +28,8 @@ public class MenuTests
     [Fact]
     public void HintMenuShowsTheStageFilesByTab()
     {
-        Stage01();
+        Play.Stage01();
+        Host.log.Clear();
         var hint = Play.Game.ui.hint;
         Assert.Equal(new[] { "ステージ01のヒント1", "ステージ01の答え", "ステージ01のヒント2" }, System.Array.ConvertAll(hint.hint_labels, l => l.text)[..3]);
         hint.hint_labels[0].text = @"one\ntwo";
@@ -53,7 +48,8 @@ public class MenuTests
     [Fact]
     public void AdsLimiterKeepsTheBannersAndLimitersBlockTheirButtons()
     {
-        Stage01();
+        Play.Stage01();
+        Host.log.Clear();
         var game = Play.Game;
         game.ads_limiter = true;
         Play.Do("menu", "menuclose");
