@@ -37,6 +37,33 @@ public class StageTests
     }
 
     [Fact]
+    public void Stage02()
+    {
+        Play.Load("Stage02");
+        Play.Do("back", "next", "back", "back");
+
+        Play.Do("tap St02_Zou_02");
+        Assert.Equal("Stage 0", Play.Text);
+        Play.Do("back", "tap St02_Nuts_01");
+        Assert.Equal("item_nuts_01", Play.Game.item.item_state);
+        Play.Do("back", "back", "tap St02_Nuts_02", "back", "back", "tap St02_Nuts_03", "back", "back", "tap St02_Zou_02");
+        Assert.Equal("Event_01 0", Play.Text);
+        Assert.False(Play.Game.item.ItemHaving("item_nuts_01"));
+        Play.Do("back", "next", "back", "back");
+
+        Play.Do("call InputCheck");
+        Assert.Equal("Common_01 2", Play.Text);
+        foreach (var n in new[] { 0, 0, 1, 2, 2, 2 }) Play.Do("call InputAction01 " + n);
+        Play.Do("call InputCheck");
+        Assert.Equal("Event_02 0", Play.Text);
+
+        Play.Do("next", "tap Sc03_Kangaru");
+        Assert.Equal("Event_03 0", Play.Text);
+        Play.Do("back", "next", "next", "back");
+        Cleared("Stage02");
+    }
+
+    [Fact]
     public void Stage03()
     {
         Play.Load("Stage03");
