@@ -16,16 +16,21 @@ public class LockTests
         return found;
     }
 
-    [Fact]
-    public void ToggleWrapsChecksOn100AndResetsOn101()
+    [Theory]
+    [InlineData("Stage01", "st01_input")]
+    [InlineData("Stage02", "st02_input")]
+    [InlineData("Stage03", "st03_input_02")]
+    [InlineData("Stage06", "st06_input_01")]
+    [InlineData("Stage07", "st07_input")]
+    public void TogglesWrapCheckOn100AndResetOn101(string scene, string field)
     {
-        var toggle = Lock<St01_Input>("Stage01", "st01_input");
+        dynamic toggle = Lock<MonoBehaviour>(scene, field);
         for (int i = 0; i < toggle.input_max; i++) toggle.ToggleInput(0);
         Assert.Equal(0, toggle.input_num[0]);
         toggle.ToggleInput(1);
         Assert.Equal(1, toggle.input_num[1]);
         toggle.ToggleInput(101);
-        Assert.All(toggle.input_num, n => Assert.Equal(0, n));
+        Assert.All((int[])toggle.input_num, n => Assert.Equal(0, n));
         toggle.ToggleInput(100);
         Assert.Equal(new[] { "faild" }, fired);
     }
