@@ -39,7 +39,7 @@ public static class Player
             case "quit":
                 return false;
             case "tap":
-                // The blank scene holds no object of that name: one is made with a collider, as the real scene has it.
+                // Where the blank scene holds no active object of that name, one is made with a collider, as the real scene has it.
                 var target = Host.Find(words[1]);
                 if (target == null)
                 {
