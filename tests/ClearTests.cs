@@ -7,7 +7,7 @@ using Xunit;
 public class ClearTests
 {
     [Fact]
-    public void StageClearSendsSavesAndShowsThePanel()
+    public async Task StageClearSendsSavesAndShowsThePanel()
     {
         Play.Stage01();
         var game = Play.Game;
@@ -26,7 +26,7 @@ public class ClearTests
             });
             game.StartCoroutine(game.StageClear());
             Host.Run();
-            Assert.Equal("stage=Stage01", body.Result);
+            Assert.Equal("stage=Stage01", await body);
         }
         Assert.Contains("post http://localhost:8765/clear", Host.log);
         Assert.Equal(string.Empty, AudioController.music);
