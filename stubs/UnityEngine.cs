@@ -72,7 +72,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component
         {
-            T found = components.OfType<T>().FirstOrDefault();
+            T found = Find<T>();
             return found != null || !placeholder ? found : AddComponent<T>();
         }
 
