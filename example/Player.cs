@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,7 +13,13 @@ using UnityEngine;
 public static class Player
 {
     const string usage = "commands: tap NAME, left, right, center, next, back, item N, menu, menuclose, hint, hintclose, tab N, "
-        + "call [CLASS.]METHOD [INT], pause, resume, wait SECONDS, quit";
+        + "nextstage, retry, joint, title, select, call [CLASS.]METHOD [INT], pause, resume, wait SECONDS, quit";
+
+    // The clear panel's and the joint view's buttons, taken while either is shown.
+    static readonly Dictionary<string, string> clear_buttons = new Dictionary<string, string>
+    {
+        ["nextstage"] = "Next", ["retry"] = "Retry", ["joint"] = "joint", ["title"] = "Title", ["select"] = "Select",
+    };
 
     /// <summary>False when the scene has no script here.</summary>
     public static bool Load(string scene, TextWriter output)
@@ -39,13 +46,15 @@ public static class Player
             case "quit":
                 return false;
             case "tap":
-                // Where the blank scene holds no active object of that name, one is made with a collider, as the real scene has it.
+                // Where the scene holds no object of that name with a collider, one is made with a collider, as the real scene has it.
                 var target = Host.Find(words[1]);
                 if (target == null)
                 {
                     target = Host.Make(words[1]);
                     target.AddComponent<Collider>();
                 }
+                if (!target.activeSelf || !target.GetComponent<Collider>().enabled)
+                    output.WriteLine("  " + words[1] + " takes no hit: " + (target.activeSelf ? "its collider is off" : "it is hidden"));
                 Host.Tap(target);
                 break;
             case "left":
@@ -58,10 +67,10 @@ public static class Player
                 done = Click(() => game.btn.BottomBtn("center"), tool.bottom.obj, tool.move.obj, tool.move.btn_center);
                 break;
             case "next":
-                done = Click(() => game.btn.BottomBtn("tap"), tool.bottom.obj, tool.action.btn_tap);
+                done = Click(() => game.btn.BottomBtn("tap"), tool.bottom.obj, tool.action.obj, tool.action.btn_tap);
                 break;
             case "back":
-                done = Click(() => game.btn.BottomBtn("back"), tool.bottom.obj, tool.action.btn_back);
+                done = Click(() => game.btn.BottomBtn("back"), tool.bottom.obj, tool.action.obj, tool.action.btn_back);
                 break;
             case "item":
                 var slot = game.item.item_sprite[num];
@@ -82,8 +91,11 @@ public static class Player
             case "tab":
                 done = Click(() => game.btn.SystemBtn("tab", num), game.ui.hint.obj);
                 break;
+            case var command when clear_buttons.ContainsKey(command):
+                done = (game.ui.clear.obj.activeSelf || game.ui.joint.obj.activeSelf) && Click(() => game.btn.SystemBtn(clear_buttons[command]));
+                break;
             case "call":
-                Call(words[1], words.Length > 2 ? new object[] { num } : new object[0]);
+                if (words.Length < 2 || !Call(words[1], words.Length > 2 ? new object[] { num } : new object[0])) goto default;
                 break;
             case "pause":
             case "resume":
@@ -103,8 +115,7 @@ public static class Player
         return !Host.ended;
     }
 
-    // A button takes a click only while it and the bar or group it sits on are shown. The text's tap
-    // and back buttons take it over the move buttons too, as texts shown without a close-up need.
+    // A button takes a click only while it and the bar or group it sits on are shown.
     static bool Click(Action press, params GameObject[] shown)
     {
         if (!shown.All(obj => obj.activeSelf)) return false;
@@ -114,21 +125,27 @@ public static class Player
 
     /// <summary>
     /// A button wired to a public method: of the scene script, or of the named class's component,
-    /// which is made and started first where the blank scene has none.
+    /// which is made and started first where the blank scene has none. False when there is no such method.
     /// </summary>
-    static void Call(string name, object[] args)
+    static bool Call(string name, object[] args)
     {
         var owner = Host.script;
+        var type = owner.GetType();
         int dot = name.IndexOf('.');
         if (dot != -1)
         {
-            var type = typeof(GameManager).Assembly.GetType(name.Substring(0, dot));
-            owner = (MonoBehaviour)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null)
-                ?? Host.Place(type);
+            type = typeof(GameManager).Assembly.GetType(name.Substring(0, dot));
             name = name.Substring(dot + 1);
         }
-        var method = owner.GetType().GetMethods().First(m => m.Name == name && m.GetParameters().Length == args.Length);
+        var method = type?.GetMethods().FirstOrDefault(m => m.Name == name && m.GetParameters().Length == args.Length);
+        if (method == null || !type.IsSubclassOf(typeof(MonoBehaviour))) return false;
+        if (dot != -1)
+        {
+            owner = (MonoBehaviour)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null)
+                ?? Host.Place(type);
+        }
         if (method.Invoke(owner, args) is IEnumerator routine) owner.StartCoroutine(routine);
+        return true;
     }
 
     static void Report(int mark, TextWriter output)
@@ -141,7 +158,11 @@ public static class Player
         state += " | close-up " + (game.up_screen.now_up == string.Empty ? "-" : game.up_screen.now_up);
         state += " | " + (game.ui.tool.bottom.text_frame.activeSelf ? game.ui.chara.name_labels.text + "「" + game.ui.text.text_labels.text + "」" : "-");
         state += " | items " + string.Join(" ", game.item.box_state.Where(s => s != string.Empty).Select(s => game.item.item_state.StartsWith(s) ? "*" + s : s));
+        if (game.ui.menu.obj.activeSelf) state += " | menu open: " + game.ui.menu.st_num_01.spriteName;
+        int tab = Array.FindIndex(game.ui.hint.tabs, t => t.activeSelf);
+        if (game.ui.hint.obj.activeSelf && tab != -1) state += " | hint tab " + tab + ": " + game.ui.hint.hint_labels[tab].text;
         if (game.stage_num != -1 && game.ui.clear.obj.activeSelf) state += " | clear panel shown";
+        if (game.stage_num != -1 && game.ui.joint.obj.activeSelf) state += " | joint view shown";
         if (game.stage_num != -1 && PlayerPrefs.GetInt(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name) == 1) state += " | stage saved";
         // The blank scene starts with every object shown: the result counts from ResultShow on.
         if (game is EndingManager ending && PlayerPrefs.GetString("CheckEnding") == "true") state += " | result " + (ending.result_obj.activeSelf ? "shown" : "closed");

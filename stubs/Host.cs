@@ -188,6 +188,7 @@ namespace UnityEngine
             if (IsUnity(t))
             {
                 if (json.ValueKind == JsonValueKind.String) return MakeObject(t, json.GetString());
+                if (json.TryGetProperty("name", out var name)) return Target(t, name.GetString(), json);
                 Apply(current, json);
                 return current;
             }
@@ -214,6 +215,26 @@ namespace UnityEngine
             Fill(obj);
             Apply(obj, json);
             return obj;
+        }
+
+        /// <summary>
+        /// What a tap hits: a placeholder so named, with a collider, in its start state, where
+        /// "active", "collider" or "sprite" false says that it starts hidden, with its collider off,
+        /// or with its SpriteRenderer off.
+        /// </summary>
+        static object Target(Type t, string name, JsonElement json)
+        {
+            var obj = MakeObject(t, name);
+            var go = obj as GameObject ?? ((Component)obj).gameObject;
+            go.AddComponent<Collider>().enabled = StartsOn(json, "collider");
+            if (!StartsOn(json, "sprite")) go.GetComponent<SpriteRenderer>().enabled = false;
+            go.SetActive(StartsOn(json, "active"));
+            return obj;
+        }
+
+        static bool StartsOn(JsonElement json, string state)
+        {
+            return !json.TryGetProperty(state, out var on) || on.GetBoolean();
         }
 
         // ------------------------------------------------------------------ behaviours
@@ -415,10 +436,11 @@ namespace UnityEngine
 
         // ------------------------------------------------------------------ clicks and contacts
 
-        /// <summary>The active object of that name, if any.</summary>
+        /// <summary>The object of that name with a collider, shown or hidden; one that takes a hit first.</summary>
         public static GameObject Find(string name)
         {
-            return objects.FirstOrDefault(o => o.activeSelf && o.name == name);
+            var found = objects.Where(o => o.name == name && o.Find<Collider>() != null).ToList();
+            return found.FirstOrDefault(o => o.activeSelf && o.Find<Collider>().enabled) ?? found.FirstOrDefault();
         }
 
         /// <summary>A press on the object for one frame, then a release.</summary>

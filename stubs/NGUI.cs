@@ -81,11 +81,9 @@ public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
-    public float value { get; private set; } = 1f;
-
     protected override void Sample(float f)
     {
-        value = from + (to - from) * f;
+        float value = from + (to - from) * f;
         var widget = gameObject.Find<UIWidget>();
         var sprite = gameObject.Find<SpriteRenderer>();
         if (widget) widget.alpha = value;

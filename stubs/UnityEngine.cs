@@ -176,15 +176,14 @@ namespace UnityEngine
     {
         public static Camera main { get { return FindObjectOfType<Camera>(); } }
 
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
+        public Ray ScreenPointToRay(Vector3 position) { return new Ray(position); }
         public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
     }
 
     public struct Ray
     {
         public Vector3 origin;
-        public Vector3 direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Ray(Vector3 origin) { this.origin = origin; }
     }
 
     public struct RaycastHit
@@ -260,7 +259,6 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction
     {
         public string error { get; }
-        public string text { get; } = string.Empty;
 
         public WWW(string url, byte[] postData)
         {
@@ -271,7 +269,6 @@ namespace UnityEngine
                     var content = new ByteArrayContent(postData);
                     content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/x-www-form-urlencoded");
                     var response = client.Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = content });
-                    text = new System.IO.StreamReader(response.Content.ReadAsStream()).ReadToEnd();
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }

@@ -21,6 +21,7 @@ public class DialogueTests
         Play.Stage01();
         var game = Play.Game;
         Add("Two", Line("first line"), Line("second"));
+        game.UpscreenShow("TextUp");
         game.TextShow("Two");
         Host.Step();
         Assert.False(game.ui.text.text_completed);
@@ -68,6 +69,7 @@ public class DialogueTests
         Host.Run();
         Assert.DoesNotContain("sound open_01", Host.log);
 
+        Play.Game.UpscreenShow("TextUp");
         Play.Game.TextShow("Intro", 0);
         Host.Run();
         Play.Do("next");
@@ -82,6 +84,7 @@ public class DialogueTests
         var screen = Play.Game.screen;
         Add("Faces", Line("hello"), Line("ho ho", SelectCharacter.Santa, new TextTag { target = string.Empty, tag_code = "face2" }),
             Line("hi", SelectCharacter.Hamusuke, new TextTag { target = string.Empty, tag_code = "arm3" }));
+        Play.Game.UpscreenShow("TextUp");
         Play.Game.TextShow("Faces");
         Host.Run();
         Play.Do("next");
