@@ -71,4 +71,23 @@ public class LockTests
         keypad.TenkeyInput(100);
         Assert.Equal(new[] { "clear" }, fired);
     }
+
+    [Theory]
+    [InlineData("Stage06", "call InputAction02 7")]
+    [InlineData("Stage08", "call InputAction01 7")]
+    public void TenKeyPadsTakeEveryDigit(string scene, string press)
+    {
+        Play.Load(scene);
+        Play.Do(press, press, press, press);
+        Assert.Equal("Common_01 2", Play.Text);
+    }
+
+    [Fact]
+    public void Stage03FirstLockGivesTheButtonsBackOnItsCode()
+    {
+        Play.Load("Stage03");
+        Play.Do("back");
+        foreach (var n in new[] { 0, 0, 0, 2, 2, 3 }) Play.Do("call InputAction01 " + n);
+        Assert.False(Play.Game.btn.top_limiter || Play.Game.btn.bottom_limiter);
+    }
 }

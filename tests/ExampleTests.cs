@@ -1,0 +1,54 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The example's own commands: what it takes when, and what its state line shows.</summary>
+public class ExampleTests
+{
+    static string Do(string command)
+    {
+        var output = new StringWriter();
+        Assert.True(Player.Do(command, output));
+        return output.ToString();
+    }
+
+    [Fact]
+    public void ClearButtonsAreTakenOnlyWhileTheClearPanelOrJointViewShows()
+    {
+        Play.Stage01();
+        Assert.Contains("no retry button is shown", Do("retry"));
+        Play.Game.StartCoroutine(Play.Game.StageClear());
+        Host.Run();
+        Assert.Contains("joint view shown", Do("joint"));
+        Assert.Contains("scene Stage02", Do("nextstage"));
+        Assert.IsType<Manager02>(Play.Game);
+    }
+
+    [Fact]
+    public void StateLineShowsTheOpenMenuAndHintTab()
+    {
+        Play.Stage01();
+        Assert.Contains("| menu open: stage_num_01", Do("menu"));
+        Do("menuclose");
+        Do("hint");
+        Assert.Contains("| hint tab 1: ステージ01の答え", Do("tab 1"));
+    }
+
+    [Fact]
+    public void AnUnknownCallPrintsTheUsageAndTheRunGoesOn()
+    {
+        Play.Stage01();
+        Assert.StartsWith("  commands:", Do("call Review.ShowMail"));
+        Assert.StartsWith("  commands:", Do("call SceneMove Retry"));
+    }
+
+    [Fact]
+    public void TextButtonsAreTakenOnlyWhileTheActionBarShows()
+    {
+        Play.Stage01();
+        Play.Game.TextShow("Stage", 2);
+        Host.Run();
+        Assert.Contains("no back button is shown", Do("back"));
+        Assert.True(Play.Game.ui.tool.bottom.text_frame.activeSelf);
+    }
+}
