@@ -21,18 +21,22 @@ public class StageTests
         Play.Do("tap St01_Broom");
         Assert.Equal("item_broom_01", Play.Game.item.item_state);
         Assert.Equal("item_broom_01", Play.Game.up_screen.now_up);
-        Play.Do("back", "back", "tap St01_Leaf");
+        Play.Do("back", "back", "tap Sc00_House", "tap St01_Leaf");
         Assert.Equal("Stage 0", Play.Text);
         Assert.False(Play.Game.item.ItemHaving("item_broom_01"));
 
+        Play.Do("back", "tap St01_Key", "back", "back", "tap Sc00_House", "tap St01_Lock", "back", "tap Sc00_Drawer_Close", "tap St01_Scissors", "back", "back");
         Play.Do("call InputAction01 0");
         Assert.False(Play.Game.btn.bottom_limiter);
-        Assert.DoesNotContain("sound unlock_01", Host.log);
+        Assert.Single(Host.log, "sound unlock_01");
         Play.Do("call InputAction01 0", "call InputAction01 2");
-        Assert.Contains("sound unlock_01", Host.log);
+        Assert.Equal(2, Host.log.FindAll(line => line == "sound unlock_01").Count);
         Assert.Equal("Common_01 0", Play.Text);
 
-        Play.Do("tap St01_Balloon_04", "back");
+        Play.Do("back", "tap Sc00_Post_Close", "tap St01_Letter", "back", "item 0", "tap St01_LetterString", "back", "tap St01_Letter_Close", "tap St01_GetItems_01", "next", "next", "back", "back");
+        Play.Do("item 0", "tap St01_PouchString", "back", "tap St01_Pouch_Close", "tap St01_Seed", "back", "back", "tap Sc00_House", "tap St01_Scoop", "back", "back");
+        Play.Do("tap St01_Hole", "back", "item 0", "tap St01_Use_Seed", "back", "tap Sc00_House", "tap Sc00_Tree", "next", "back");
+        Play.Do("tap St01_Balloon_02", "tap St01_Balloon_03", "tap St01_Balloon_04", "back");
         Cleared("Stage01");
     }
 
