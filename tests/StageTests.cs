@@ -61,7 +61,7 @@ public class StageTests
         Play.Do("call InputCheck");
         Assert.Equal("Event_02 0", Play.Text);
 
-        Play.Do("next", "tap Sc03_Kangaru");
+        Play.Do("next", "next", "next", "back", "back", "tap Sc03_Kangaru");
         Assert.Equal("Event_03 0", Play.Text);
         Play.Do("back", "next", "next", "back");
         Cleared("Stage02");
