@@ -71,22 +71,23 @@ public class StageTests
     public void Stage03()
     {
         Play.Load("Stage03");
-        Play.Do("back");
+        Play.Do("back", "tap Sc03_Move", "next", "back");
 
         Play.Do("tap Sc04_Mom");
         Assert.Equal("Stage 22", Play.Text);
-        Play.Do("back", "tap St03_Book");
-        Assert.Equal("item_book_01", Play.Game.item.item_state);
-        Play.Do("back", "back");
-
-        Play.Do("call InputAction02 0");
+        Play.Do("back", "tap Sc04_Desk", "call InputAction02 0");
         Assert.DoesNotContain("sound unlock_01", Host.log);
         foreach (var n in new[] { 1, 1, 1, 3, 3 }) Play.Do("call InputAction02 " + n);
         Assert.Equal("Common_01 0", Play.Text);
         Assert.Equal("Sc04_Desk", Play.Game.up_screen.now_up);
 
-        Play.Do("back", "tap St03_Book_Close", "back", "tap Sc02_Fusen_Kinoko", "back", "back");
-        Play.Do("tap St03_Grass", "next", "next", "next", "next", "next", "back", "back");
+        Play.Do("back", "tap Sc04_Drawer_Close", "tap St03_Book");
+        Assert.Equal("item_book_01", Play.Game.item.item_state);
+        Play.Do("back", "tap St03_Book_Close", "back", "back", "left", "left", "tap Sc01_Move");
+        Play.Do("tap Sc02_RabbitHouse", "tap St03_Usagi", "next", "next", "back", "tap Sc02_Fusen_Kinoko", "back", "back");
+        Play.Do("tap St03_StartMove");
+        foreach (var n in new[] { 2, 1, 3, 3, 0 }) Play.Do("call BtnRoadMove " + n);
+        Play.Do("next", "next", "next", "next", "next", "back", "back", "center", "right", "tap Sc03_Move");
         Assert.True(Play.Game.item.ItemHaving("item_basket_01") && Play.Game.item.ItemHaving("item_mushroom_01"));
         Play.Do("tap Sc04_Mom");
         Assert.Equal("Clear 0", Play.Text);
