@@ -101,23 +101,27 @@ public class StageTests
         Play.Load("Stage05");
         Play.Do("back");
 
-        Play.Do("tap St05_Use_Bucket");
-        Assert.Equal("Stage 8", Play.Text);
         Play.Do("tap St05_Wood");
         Assert.Equal("item_wood_01", Play.Game.item.item_state);
-        Play.Do("back", "back", "item 0", "tap St05_Use_Bucket");
-        Assert.Equal("Stage 10", Play.Text);
-        foreach (var n in new[] { 0, 1, 2, 3 }) Play.Do("call ChangeBucket " + n);
-        Assert.Equal("Stage 12", Play.Text);
-        Play.Do("back");
+        Play.Do("back", "back");
 
         Play.Do("call InputAction01 0");
         Assert.DoesNotContain("sound unlock_01", Host.log);
         foreach (var n in new[] { 0, 0, 1, 3, 3 }) Play.Do("call InputAction01 " + n);
         Assert.Equal("Common_01 0", Play.Text);
-        Play.Do("back", "back");
+        Play.Do("back", "tap Sc07_Box_Close", "tap St05_Flyer", "back", "back");
 
-        Play.Do("item 1");
+        Play.Do("tap St05_HeadSnowMan", "tap St05_Use_Bucket");
+        Assert.Equal("Stage 8", Play.Text);
+        Play.Do("back", "tap Sc06_Snowman", "next", "back", "back", "item 2", "tap St05_HeadSnowMan", "tap St05_Use_Bucket");
+        Assert.Equal("Stage 10", Play.Text);
+        // The blank head buckets have no sprite until a back takes them off and sets the start order.
+        Play.Do("back", "item 2", "tap St05_Use_Bucket");
+        foreach (var n in new[] { 0, 1, 2, 3 }) Play.Do("call ChangeBucket " + n);
+        Assert.Equal("Stage 12", Play.Text);
+        Play.Do("back", "back", "back");
+
+        Play.Do("item 0");
         foreach (var n in new[] { 1, 3, 0, 2 }) Play.Do("call InputAction02 " + n);
         Assert.Equal("Event_02 0", Play.Text);
         Play.Do("next", "next", "back", "back", "tap St05_Penguin_01", "back", "tap St05_Penguin_01", "back", "tap Sc07_Bear");
