@@ -144,12 +144,14 @@ public class StageTests
         Assert.Equal("Stage 4", Play.Text);
         Assert.Contains("sound scissors_01", Host.log);
 
-        Play.Do("call InputAction01 0");
+        Play.Do("tap St06_Shovel", "back", "back", "tap St06_Box", "back", "call InputAction01 0");
         Assert.DoesNotContain("sound unlock_01", Host.log);
         foreach (var n in new[] { 0, 1, 3, 3, 3 }) Play.Do("call InputAction01 " + n);
         Assert.Contains("sound unlock_01", Host.log);
 
-        Play.Do("tap St06_Shell", "back", "back", "left", "right");
+        Play.Do("tap St06_Box_Close", "tap St06_Key", "back", "back", "back", "left", "tap Sc08_House", "tap St06_Up_Lock", "back", "tap Sc08_Cabinet");
+        foreach (var n in new[] { 3, 1, 4, 2 }) Play.Do("call InputAction02 " + n);
+        Play.Do("back", "tap Sc08_Drawer_Close_01", "tap St06_Shell", "back", "back", "right");
         Assert.Equal("Clear 0", Play.Text);
         Play.Do("back", "back");
         Cleared("Stage06");
