@@ -163,20 +163,22 @@ public class StageTests
         Play.Load("Stage07");
         Play.Do("next", "back", "back");
 
-        Play.Do("tap Sc08_Set_Stone");
+        Play.Do("tap Sc08_House", "tap Sc08_Cabinet", "tap Sc08_Set_Stone");
         Assert.Equal("Common_01 4", Play.Text);
-        Play.Do("tap St07_Items");
+        Play.Do("back", "back", "back", "tap St07_SandHole_00", "tap St07_SandHole_01", "tap St07_SandHole_02", "tap St07_Items");
         Assert.Equal(new[] { "item_star_01", "item_shell_02" }, Play.Game.item.box_state[..2]);
-        Play.Do("back", "back", "item 0", "tap Sc08_Set_Stone");
+        Play.Do("back", "back", "tap Sc08_House", "tap Sc08_Cabinet", "item 0", "tap Sc08_Set_Stone");
         Assert.Equal("Common_01 0", Play.Text);
         Assert.False(Play.Game.item.ItemHaving("item_star_01"));
 
+        Play.Do("back", "tap Sc08_Drawer_Close_02", "tap St07_Map", "back", "back", "back", "tap St07_Kira", "back", "tap St07_Box");
         Play.Do("back", "call InputAction01 0");
         Assert.Single(Host.log, "sound unlock_01");
         Play.Do("call InputAction01 2", "call InputAction01 2");
         Assert.Equal(2, Host.log.FindAll(line => line == "sound unlock_01").Count);
 
-        Play.Do("back", "tap St07_Ukiwa", "back", "back", "tap Sc09_Octopus_02", "next", "back", "back", "tap Sc09_Dolphin");
+        Play.Do("back", "tap St07_Box_Close", "back", "back", "tap Sc09_Octopus_01", "back", "tap Sc09_Octopus_01", "next", "back");
+        Play.Do("tap St07_Ukiwa", "back", "back", "tap Sc09_Octopus_02", "next", "back", "back", "tap Sc09_Dolphin");
         Assert.Equal("Clear 0", Play.Text);
         Play.Do("back", "back");
         Cleared("Stage07");
