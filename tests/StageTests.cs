@@ -188,21 +188,29 @@ public class StageTests
     public void Stage08()
     {
         Play.Load("Stage08");
-        Play.Do("back", "back");
+        Play.Do("back", "back", "tap St08_IceKey");
+        Assert.False(Play.Game.item.ItemHaving("item_key_03"));
 
         Play.Do("tap St08_Bottle_01");
         Assert.Equal("item_bottle_01", Play.Game.item.item_state);
-        Play.Do("next", "back", "back", "tap St08_IceKey_01");
+        Play.Do("next", "back", "back", "tap Sc08_Box", "back", "back", "tap St08_IceKey_01");
         Assert.Equal("Stage 4", Play.Text);
         Play.Do("item 1", "tap Sc00_Water", "back", "back", "tap St08_IceKey_01");
         Assert.True(Play.Game.item.ItemHaving("item_key_03"));
+        Play.Do("back", "back", "tap item_cooler_01", "tap St08_Cooler_Close", "tap St08_IceKey");
+        Assert.Equal("Stage 16", Play.Text);
+        Play.Do("back", "back", "tap item_cooler_01", "tap St08_Cooler_Close", "tap St08_IceKey", "back", "back", "tap St08_Lock");
+        Assert.Equal("Common_01 0", Play.Text);
 
+        Play.Do("tap Sc08_Bag_Close", "tap St08_LetterSet", "back", "back", "tap Sc08_Santa", "next", "back", "back");
+        Play.Do("tap Sc09_Octopus_02", "next", "back", "back", "tap Sc08_Santa", "next", "back", "back", "tap St08_Ribbon", "back", "back");
+        Play.Do("tap item_box_05");
         foreach (var n in new[] { 4, 3, 2, 1 }) Play.Do("call InputAction01 " + n);
         Assert.Equal("Common_01 2", Play.Text);
         foreach (var n in new[] { 1, 2, 2, 4 }) Play.Do("call InputAction01 " + n);
         Assert.Equal("Common_01 0", Play.Text);
 
-        Play.Do("back", "tap St08_Scarf", "back", "back", "tap Sc06_Up_Snowman", "next", "next", "back", "back", "tap Sc04_Hamu");
+        Play.Do("tap St08_Box_Close", "tap St08_Scarf", "back", "back", "tap Sc06_Snowman", "tap Sc06_Up_Snowman", "next", "next", "back", "back", "tap Sc04_Hamu");
         Assert.Equal("Clear_01 0", Play.Text);
         Play.Do("back", "back", "back", "back", "back");
         Assert.Equal(1, PlayerPrefs.GetInt("Stage08"));
