@@ -144,7 +144,16 @@ public static class Player
             owner = (MonoBehaviour)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null)
                 ?? Host.Place(type);
         }
-        if (method.Invoke(owner, args) is IEnumerator routine) owner.StartCoroutine(routine);
+        object result = null;
+        try
+        {
+            result = method.Invoke(owner, args);
+        }
+        catch (Exception e)
+        {
+            Host.Report(e);
+        }
+        if (result is IEnumerator routine) owner.StartCoroutine(routine);
         return true;
     }
 
@@ -158,12 +167,16 @@ public static class Player
         state += " | close-up " + (game.up_screen.now_up == string.Empty ? "-" : game.up_screen.now_up);
         state += " | " + (game.ui.tool.bottom.text_frame.activeSelf ? game.ui.chara.name_labels.text + "「" + game.ui.text.text_labels.text + "」" : "-");
         state += " | items " + string.Join(" ", game.item.box_state.Where(s => s != string.Empty).Select(s => game.item.item_state.StartsWith(s) ? "*" + s : s));
-        if (game.ui.menu.obj.activeSelf) state += " | menu open: " + game.ui.menu.st_num_01.spriteName;
-        int tab = Array.FindIndex(game.ui.hint.tabs, t => t.activeSelf);
-        if (game.ui.hint.obj.activeSelf && tab != -1) state += " | hint tab " + tab + ": " + game.ui.hint.hint_labels[tab].text;
-        if (game.stage_num != -1 && game.ui.clear.obj.activeSelf) state += " | clear panel shown";
-        if (game.stage_num != -1 && game.ui.joint.obj.activeSelf) state += " | joint view shown";
-        if (game.stage_num != -1 && PlayerPrefs.GetInt(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name) == 1) state += " | stage saved";
+        // The menu, hint, clear and joint panels are a stage's: the other scenes leave them as they are.
+        if (game.stage_num != -1)
+        {
+            int tab = Array.FindIndex(game.ui.hint.tabs, t => t.activeSelf);
+            if (game.ui.menu.obj.activeSelf) state += " | menu open: " + game.ui.menu.st_num_01.spriteName;
+            if (game.ui.hint.obj.activeSelf && tab != -1) state += " | hint tab " + tab + ": " + game.ui.hint.hint_labels[tab].text;
+            if (game.ui.clear.obj.activeSelf) state += " | clear panel shown";
+            if (game.ui.joint.obj.activeSelf) state += " | joint view shown";
+            if (PlayerPrefs.GetInt(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name) == 1) state += " | stage saved";
+        }
         // The blank scene starts with every object shown: the result counts from ResultShow on.
         if (game is EndingManager ending && PlayerPrefs.GetString("CheckEnding") == "true") state += " | result " + (ending.result_obj.activeSelf ? "shown" : "closed");
         output.WriteLine(state);

@@ -299,8 +299,8 @@ namespace UnityEngine
             foreach (var b in obj.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList()) Call(b, message, args);
         }
 
-        // As the engine does, an exception is logged and the frame goes on.
-        static void Report(Exception e)
+        /// <summary>As the engine does, an exception is logged and the frame goes on.</summary>
+        public static void Report(Exception e)
         {
             while (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             Log("error " + e.GetType().Name + ": " + e.Message);

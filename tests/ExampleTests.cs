@@ -51,4 +51,16 @@ public class ExampleTests
         Assert.Contains("no back button is shown", Do("back"));
         Assert.True(Play.Game.ui.tool.bottom.text_frame.activeSelf);
     }
+
+    [Fact]
+    public void TapsMeetTheSceneObjectsInTheirStartStates()
+    {
+        Play.Load("Stage06");
+        Play.Do("back");
+        Assert.DoesNotContain("sound stop water_01", Host.log);
+        Assert.Contains("St06_Box takes no hit: its collider is off", Do("tap St06_Box"));
+        Play.Do("tap St06_Crab", "back", "back");
+        Assert.Contains("St06_Crab takes no hit: it is hidden", Do("tap St06_Crab"));
+        Assert.Single(Play.Game.item.box_state, "item_crab_01");
+    }
 }
