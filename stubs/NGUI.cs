@@ -81,6 +81,7 @@ public class TweenAlpha : UITweener
 {
     public float from = 1f;
     public float to = 1f;
+
     protected override void Sample(float f)
     {
         float value = from + (to - from) * f;
