@@ -220,7 +220,7 @@ namespace UnityEngine
         /// <summary>
         /// What a tap hits: a placeholder so named, with a collider, in its start state, where
         /// "active", "collider" or "sprite" false says that it starts hidden, with its collider off,
-        /// or with its SpriteRenderer off.
+        /// or with its SpriteRenderer off, and "sprite" N that it starts on the Nth sprite of its SpriteController.
         /// </summary>
         static object Target(Type t, string name, JsonElement json)
         {
@@ -228,13 +228,18 @@ namespace UnityEngine
             var go = obj as GameObject ?? ((Component)obj).gameObject;
             go.AddComponent<Collider>().enabled = StartsOn(json, "collider");
             if (!StartsOn(json, "sprite")) go.GetComponent<SpriteRenderer>().enabled = false;
+            if (json.TryGetProperty("sprite", out var sprite) && sprite.ValueKind == JsonValueKind.Number)
+            {
+                var controller = go.components.FirstOrDefault(c => c.GetType().Name == "SpriteController") ?? go.AddComponent(scripts.GetType("SpriteController"));
+                controller.GetType().GetMethod("ChangeNum").Invoke(controller, new object[] { sprite.GetInt32() });
+            }
             go.SetActive(StartsOn(json, "active"));
             return obj;
         }
 
         static bool StartsOn(JsonElement json, string state)
         {
-            return !json.TryGetProperty(state, out var on) || on.GetBoolean();
+            return !json.TryGetProperty(state, out var on) || on.ValueKind != JsonValueKind.False;
         }
 
         // ------------------------------------------------------------------ behaviours

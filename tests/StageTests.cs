@@ -96,6 +96,17 @@ public class StageTests
     }
 
     [Fact]
+    public void Stage03FlowerStartsOnItsFirstSpriteAndEachTapTurnsIt()
+    {
+        Play.Load("Stage03");
+        var flower = ((Manager03)Play.Game).st03_up_flower;
+        Play.Do("back", "tap Up_Flower_02");
+        Assert.Equal(1, flower.GetNowSpriteNum());
+        Play.Do("tap Up_Flower_02");
+        Assert.Equal(0, flower.GetNowSpriteNum());
+    }
+
+    [Fact]
     public void Stage05()
     {
         Play.Load("Stage05");
@@ -115,8 +126,6 @@ public class StageTests
         Assert.Equal("Stage 8", Play.Text);
         Play.Do("back", "tap Sc06_Snowman", "next", "back", "back", "item 2", "tap St05_HeadSnowMan", "tap St05_Use_Bucket");
         Assert.Equal("Stage 10", Play.Text);
-        // The blank head buckets have no sprite until a back takes them off and sets the start order.
-        Play.Do("back", "item 2", "tap St05_Use_Bucket");
         foreach (var n in new[] { 0, 1, 2, 3 }) Play.Do("call ChangeBucket " + n);
         Assert.Equal("Stage 12", Play.Text);
         Play.Do("back", "back", "back");
