@@ -39,13 +39,15 @@ public static class Player
         if (words.Length == 0) return true;
         var game = GameManager.Instance;
         var tool = game.ui.tool;
-        int num = words.Length > 1 && int.TryParse(words[words.Length - 1], out int n) ? n : 0;
+        // A command missing its name or number, or whose number is no number or no item slot, goes to the usage line.
+        int num = 0;
+        bool numbered = words.Length > 1 && int.TryParse(words[words.Length - 1], out num);
         bool done = true;
         switch (words[0])
         {
             case "quit":
                 return false;
-            case "tap":
+            case "tap" when words.Length > 1:
                 // Where the scene holds no object of that name with a collider, one is made with a collider, as the real scene has it.
                 var target = Host.Find(words[1]);
                 if (target == null)
@@ -72,7 +74,7 @@ public static class Player
             case "back":
                 done = Click(() => game.btn.BottomBtn("back"), tool.bottom.obj, tool.action.obj, tool.action.btn_back);
                 break;
-            case "item":
+            case "item" when numbered && num >= 0 && num < game.item.item_sprite.Length:
                 var slot = game.item.item_sprite[num];
                 done = slot.GetComponent<Collider>().enabled && Click(() => game.btn.BottomBtn("item", num), tool.bottom.obj, slot.gameObject);
                 break;
@@ -88,21 +90,21 @@ public static class Player
             case "hintclose":
                 done = Click(() => game.btn.SystemBtn("hintclose"), game.ui.hint.obj);
                 break;
-            case "tab":
+            case "tab" when numbered:
                 done = Click(() => game.btn.SystemBtn("tab", num), game.ui.hint.obj);
                 break;
             case var command when clear_buttons.ContainsKey(command):
                 done = (game.ui.clear.obj.activeSelf || game.ui.joint.obj.activeSelf) && Click(() => game.btn.SystemBtn(clear_buttons[command]));
                 break;
             case "call":
-                if (words.Length < 2 || !Call(words[1], words.Length > 2 ? new object[] { num } : new object[0])) goto default;
+                if (words.Length < 2 || words.Length > 2 && !numbered || !Call(words[1], words.Length > 2 ? new object[] { num } : new object[0])) goto default;
                 break;
             case "pause":
             case "resume":
                 Host.Pause(words[0] == "pause");
                 break;
-            case "wait":
-                float end = Time.time + float.Parse(words[1]);
+            case "wait" when words.Length > 1 && float.TryParse(words[1], out float seconds):
+                float end = Time.time + seconds;
                 while (Time.time < end && !Host.ended) Host.Step();
                 break;
             default:

@@ -35,11 +35,11 @@ public class ExampleTests
     }
 
     [Fact]
-    public void AnUnknownCallPrintsTheUsageAndTheRunGoesOn()
+    public void AnUnknownCallOrAMissingNameOrNumberPrintsTheUsageAndTheRunGoesOn()
     {
         Play.Stage01();
-        Assert.StartsWith("  commands:", Do("call Review.ShowMail"));
-        Assert.StartsWith("  commands:", Do("call SceneMove Retry"));
+        foreach (var command in new[] { "call Review.ShowMail", "call SceneMove Retry", "call InputCheck x", "tap", "item 9", "item -1", "item x", "tab x", "wait", "wait x" })
+            Assert.StartsWith("  commands:", Do(command));
     }
 
     [Fact]
