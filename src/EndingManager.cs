@@ -68,8 +68,9 @@ public class EndingManager : GameManager {
 	}
 
 	public override void BackBtnAction() {
-		// ending_flg only moves forward, 0 to 3. At 3, presses do nothing. The next part starts
-		// without waiting, so a press during a transition begins it at once.
+		// ending_flg only moves forward, 0 to 3. At 3, presses do nothing. A press during a
+		// transition, while the text bar is hidden, is not taken, so the parts run in order.
+		if (!ui.tool.bottom.obj.activeSelf) return;
 		if (ending_flg == 0) {
 			ending_flg = 1;
 			StartCoroutine(Ending_02());

@@ -903,15 +903,15 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
         {
             if (Pause == false)
             {
-                // On resume, audio is unpaused and an interstitial is shown only in a stage scene.
-                // Pausing stops audio in any scene. Nothing here runs unless AdUtility.IsAd is
-                // true.
+                // On resume, audio is unpaused in any scene, as pausing stops it in any scene, and
+                // an interstitial is shown only in a stage scene. Nothing here runs unless
+                // AdUtility.IsAd is true.
+                if (AudioController.Instance != null)
+                {
+                    AudioController.UnpauseAll(0f);
+                }
                 if (stage_num > 0)
                 {
-                    if (AudioController.Instance != null)
-                    {
-                        AudioController.UnpauseAll(0f);
-                    }
                     if (ads_limiter == false)
                     {
                         AdInterstitial.Instance.InterstitialShow();

@@ -638,7 +638,7 @@ public class Manager02 : GameManager {
 
 			//	うさぎの腕変更
 			//--------------------------------------------------
-			case "うさぎ":
+			case "うさみ":
 				if (st02_usagi_arm.Length >= num + 1) {
 					for (int i = 0; i < st02_usagi_arm.Length; i++) {
 						st02_usagi_arm[i].SetActive(false);

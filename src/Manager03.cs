@@ -522,9 +522,7 @@ public class Manager03:GameManager {
         base.ArmChange(num);
 
         switch (ui.chara.name_labels.text) {
-            // This checks for "うさぎ", while FaceChange checks for "うさみ", so which rabbit label the
-            // arm change reacts to depends on this exact text.
-            case "うさぎ":
+            case "うさみ":
                 if (st03_usagi_arm.Length >= num + 1) {
                     for (int a = 0; a < st03_usagi_arm.Length; a++) {
                         st03_usagi_arm[a].SetActive(false);

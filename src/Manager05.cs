@@ -121,7 +121,7 @@ public class Manager05 : GameManager
 				// line; penguin_flg 3 starts the ending.
 				if (penguin_flg == 3) {
 					StartCoroutine (ClearEvent ());
-				} else if (penguin_flg == 1) {
+				} else if (penguin_flg >= 1) {
 					UpscreenShow ("TextUp", "upscreen");
 					TextShow ("Stage", 24);
 				} else if (get_flyer == 0) {

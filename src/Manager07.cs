@@ -516,6 +516,11 @@ public class Manager07 : GameManager {
 	}
 
 	public override void FaceArmReset () {
+		for (int i = 0; i < screen.sc08_octopus_face.Length; i++) {
+			screen.sc08_octopus_face [i].SetActive (false);
+		}
+		screen.sc08_octopus_face [0].SetActive (true);
+
 		for (int i = 0; i < screen.sc08_santa_face.Length; i++) {
 			screen.sc08_santa_face [i].SetActive (false);
 		}

@@ -84,9 +84,8 @@ public class St03_Input_02:MonoBehaviour {
         }
 
         for (int a = 0; a < input_objs.Length; a++) {
-            // Sprite mode clears only the counters and leaves the shown sprites as they were.
             if (mode == Mode.Sprite) {
-                continue;
+                input_objs[a].GetComponent<SpriteController>().ChangeNum(0);
             } else if (mode == Mode.Color) {
                 input_objs[a].GetComponent<SpriteRenderer>().color = change_color[0];
             } else if (mode == Mode.Position) {

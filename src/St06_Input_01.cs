@@ -80,10 +80,8 @@ public class St06_Input_01 : MonoBehaviour {
         }
 
         for (int i = 0; i < input_objs.Length; i++) {
-            // In Sprite mode only the values are cleared; the sprites keep showing their old
-            // state.
             if (mode == Mode.Sprite) {
-                continue;
+                input_objs[i].GetComponent<SpriteController>().ChangeNum(0);
             }
             if (mode == Mode.Color) {
                 input_objs[i].GetComponent<SpriteRenderer>().color = change_color[0];

@@ -22,9 +22,9 @@ public class St06_Input_02 : MonoBehaviour {
         } else if (num == 101) {
             TenkeyReset();
         } else {
-            // The guard allows up to input_max+1 digits before input stops; the count is compared
-            // with input_max only when autocheck is set.
-            if (input_cnt <= input_max) {
+            // Input stops at input_max digits; the count is compared with input_max only when
+            // autocheck is set.
+            if (input_cnt < input_max) {
                 input_cnt++;
                 input_text += num;
                 NumberDisplay();
@@ -70,7 +70,7 @@ public class St06_Input_02 : MonoBehaviour {
             }
 
             // Display slots light up one per digit typed, so display_num needs at least
-            // input_max+1 entries to keep the index in range.
+            // input_max entries to keep the index in range.
             for (int i = 0; i < input_cnt; i++) {
                 int num = int.Parse(input_text.Substring(i, 1));
                 display_num[i].GetComponent<SpriteRenderer>().enabled = true;

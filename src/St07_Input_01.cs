@@ -113,10 +113,8 @@ public class St07_Input_01 : MonoBehaviour
 			
 			input_num [i] = 0;
 
-			// Sprite mode is skipped here, so in that mode the digits reset to 0 while the shown
-			// sprites keep their old state.
 			if (mode == 0) {
-                continue;
+                input_objs[i].GetComponent<SpriteController>().ChangeNum(0);
 			} else if (mode == Mode.Color) {
                 input_objs[i].GetComponent<SpriteRenderer>().color = change_color [0];
             } else if (mode == Mode.Position) {

@@ -25,7 +25,7 @@ public class St08_Input : MonoBehaviour {
 			TenkeyReset();
 		}else{
 			//入力処理
-			if(input_cnt <= input_max){
+			if(input_cnt < input_max){
 				input_cnt++;
 				input_text += num;
 				NumberDisplay();

@@ -53,13 +53,13 @@ public class UI_Text : MonoBehaviour {
 		label.text     = string.Empty;
 
 		text_completed = false;
-		StopCoroutine(coroutine);
+		if (coroutine != null) StopCoroutine(coroutine);
 		label.text = rebuild_text;
 		text_completed = true;
 
 	}
 
-	public void StopScroll() { StopCoroutine(coroutine); }
+	public void StopScroll() { if (coroutine != null) StopCoroutine(coroutine); }
 
 	/// <summary>
 	/// Wraps each tag's target in NGUI markup inside the source text. A target "A/B" marks A within
@@ -164,8 +164,9 @@ public class UI_Text : MonoBehaviour {
 					//待機時間の操作
 					var regex = new System.Text.RegularExpressions.Regex("[^0-9.]");
 					// Keeps only digits and dots, so "[w0.5]" sets 0.5 seconds per character until
-					// "[/w]". If parsing fails, TryParse sets wait_time to 0.
-					float.TryParse(regex.Replace(tag, string.Empty), out wait_time);
+					// "[/w]", whatever the device's decimal separator. If parsing fails, TryParse sets
+					// wait_time to 0.
+					float.TryParse(regex.Replace(tag, string.Empty), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out wait_time);
 				}
 				else if (tag.Contains("[/w")) {
 					//待機時間を元に戻す

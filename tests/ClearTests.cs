@@ -91,7 +91,7 @@ public class ClearTests
 
         Play.Load("Opening");
         Host.log.Clear();
-        Play.Do("resume");
-        Assert.Empty(Host.log);
+        Play.Do("pause", "resume");
+        Assert.Equal(new[] { "audio pause", "audio resume" }, Host.log);
     }
 }

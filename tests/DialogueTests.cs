@@ -48,11 +48,15 @@ public class DialogueTests
         Play.Stage01();
         Add("Tags", Line("a red word, slow", SelectCharacter.Zouta,
             new TextTag { target = "red/red word", tag_code = "[FF0000]" }, new TextTag { target = "slow", tag_code = "[w0.5]" }));
+        // A device whose decimal separator is a comma reads the wait the same.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
         float start = Time.time;
         Play.Game.TextShow("Tags");
         Host.Run();
+        System.Globalization.CultureInfo.CurrentCulture = culture;
         Assert.Equal("a [c][E34500]red[-][/c] word, slow", Play.Text);
-        Assert.True(Time.time - start >= 2f);
+        Assert.InRange(Time.time - start, 2f, 3f);
 
         Play.Game.TextShow("Tags");
         Play.Game.TextChange();
@@ -95,5 +99,14 @@ public class DialogueTests
         Play.Do("back");
         Assert.True(screen.sc08_santa_face[0].activeSelf && screen.sc04_hamu_arm[0].activeSelf);
         Assert.False(screen.sc08_santa_face[1].activeSelf || screen.sc04_hamu_arm[2].activeSelf);
+
+        Play.Load("Stage03");
+        var stage = (Manager03)Play.Game;
+        Add("Arms", Line("hello"), Line("hop", SelectCharacter.Usami, new TextTag { target = string.Empty, tag_code = "arm2" }));
+        stage.UpscreenShow("TextUp");
+        stage.TextShow("Arms");
+        Host.Run();
+        Play.Do("next");
+        Assert.Equal(new[] { false, true, false, false, false }, System.Array.ConvertAll(stage.st03_usagi_arm, f => f.activeSelf));
     }
 }

@@ -12,7 +12,11 @@ public class EndingTests
         Play.Do("back");
         Assert.Equal("Ending 10", Play.Text);
         Assert.Equal("ending", AudioController.music);
-        Play.Do("back");
+        // A second press while the next part's transition runs is not taken.
+        ending.btn.BottomBtn("back");
+        Host.Step();
+        ending.btn.BottomBtn("back");
+        Host.Run();
         Assert.Equal("Ending 20", Play.Text);
         // The blank scene starts with every object shown.
         foreach (var obj in new[] { ending.result_obj, ending.ending_logo, ending.result_review, ending.result_sns }) obj.SetActive(false);
