@@ -145,8 +145,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
     protected virtual void Gimmic(Transform obj3d = null, Transform obj2d = null)
     {
-        string name = string.Empty;
-        string name2 = string.Empty;
+        string name3d = string.Empty;
+        string name2d = string.Empty;
 
         // Taps are ignored for 0.05 seconds after a 3D hit so one press cannot fire a gimmick
         // twice.
@@ -157,27 +157,27 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         if (obj3d != null)
         {
-            name = obj3d.name;
+            name3d = obj3d.name;
 
             for (int i = 0; i < up_screen.objects.Count; i++)
             {
-                if (up_screen.objects[i].transform.name == name)
+                if (up_screen.objects[i].transform.name == name3d)
                 {
                     AudioController.Play("upscreen");
-                    UpscreenShow(name);
+                    UpscreenShow(name3d);
                 }
             }
 
             // This runs even when a close-up was just opened, so an object can have both a
             // close-up and a CommonGimmic case under the same name.
-            CommonGimmic(name);
+            CommonGimmic(name3d);
 
             StartCoroutine(GimmicLimiter());
         }
 
         if (obj2d != null)
         {
-            name2 = obj2d.name;
+            name2d = obj2d.name;
         }
 
     }

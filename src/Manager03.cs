@@ -128,12 +128,12 @@ public class Manager03:GameManager {
 
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null) {
         base.Gimmic(obj3d, obj2d);
-        string name = string.Empty;
-        string name2 = string.Empty;
+        string name3d = string.Empty;
+        string name2d = string.Empty;
 
         if (obj3d != null) {
-            name = obj3d.name;
-            switch(name) {
+            name3d = obj3d.name;
+            switch(name3d) {
                 case "St03_Book_Open":
                     St03_Book_Open(false);
                     break;
@@ -216,8 +216,8 @@ public class Manager03:GameManager {
         }
 
         if (obj2d != null) {
-            name2 = obj2d.name;
-            switch (name2) {
+            name2d = obj2d.name;
+            switch (name2d) {
                 default:
                     break;
             }

@@ -92,12 +92,12 @@ public class Manager06 : GameManager {
     protected override void Gimmic(Transform obj3d = null, Transform obj2d = null) {
         base.Gimmic(obj3d, obj2d);
 
-        string obj = string.Empty;
-        string text = string.Empty;
+        string name3d = string.Empty;
+        string name2d = string.Empty;
 
         if (obj3d != null) {
-            obj = obj3d.name;
-            switch (obj) {
+            name3d = obj3d.name;
+            switch (name3d) {
                 case "St06_Box_Open":
                     St06_Box_Open(false);
                     break;
@@ -167,8 +167,8 @@ public class Manager06 : GameManager {
         }
 
         if (obj2d != null) {
-            text = obj2d.name;
-            switch (text) {
+            name2d = obj2d.name;
+            switch (name2d) {
                 default:
                     break;
             }
