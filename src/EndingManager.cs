@@ -60,8 +60,7 @@ public class EndingManager : GameManager {
 	}
 
 	public override void TapBtnAction() {
-		var gimmic = ui.text.text_gimmic;
-		switch (gimmic) {
+		switch (ui.text.text_gimmic) {
 			default:
 				break;
 		}

@@ -360,8 +360,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
             // screen moves nothing, but the code below still refreshes the labels and fires
             // LocationEvent for the same screen.
             default:
-                int number = int.Parse(move);
-                screen.ScreenMove(number);
+                screen.ScreenMove(int.Parse(move));
                 break;
         }
 
@@ -672,8 +671,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
         if (text_event.parameters[text_num].face != null)
         {
-            Sprite sprite = text_event.parameters[text_num].face;
-            ui.chara.CharacterFace(chara, sprite);
+            ui.chara.CharacterFace(chara, text_event.parameters[text_num].face);
         }
 
         if (endmode == true)
@@ -720,8 +718,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 
     private void TextCharacter(SelectCharacter select_chara, SelectSituation select_situ)
     {
-        string character_name = string.Empty;
-        character_name = ui.chara.CharacterName(select_chara);
+        string character_name = ui.chara.CharacterName(select_chara);
 
         if (ui.chara.name_labels != null)
         {

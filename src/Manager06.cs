@@ -177,8 +177,7 @@ public class Manager06 : GameManager {
 
     public override void TapBtnAction() {
         base.TapBtnAction();
-        string obj = ui.text.text_gimmic;
-        switch (obj) {
+        switch (ui.text.text_gimmic) {
             case "Sc08_Octopus":
                 break;
             default:

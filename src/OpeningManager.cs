@@ -48,8 +48,7 @@ public class OpeningManager : GameManager {
 	}
 
 	public override void TapBtnAction() {
-		var gimmic = ui.text.text_gimmic;
-		switch (gimmic) {
+		switch (ui.text.text_gimmic) {
 			default:
 				break;
 		}

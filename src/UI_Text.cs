@@ -20,10 +20,9 @@ public class UI_Text : MonoBehaviour {
 	/// newline is added between lines but not after the last one.
 	/// </summary>
 	public IEnumerator TextScrollShow(UILabel label, TextEvent text_event, int text_num) {
-		var temp_text      = new List<string>();
 		text_gimmic        = string.Empty;
 		var    rebuild_text  = TextRebuild(text_event.parameters[text_num]);
-		temp_text = TextLineSplit(rebuild_text);
+		var temp_text = TextLineSplit(rebuild_text);
 
 		label.text         = string.Empty;
 
@@ -45,7 +44,6 @@ public class UI_Text : MonoBehaviour {
 	/// テキストをスキップ表示
 	/// </summary>
 	public void TextSkipShow(UILabel label, TextEvent text_event, int text_num) {
-		var temp_text     = new List<string>();
 		text_gimmic       = string.Empty;
 		// With skip set, wait tags are left out and the whole text is assigned at once.
 		var rebuild_text = TextRebuild(text_event.parameters[text_num], true);
@@ -110,7 +108,6 @@ public class UI_Text : MonoBehaviour {
 
 			var temp_s = temp_target.Insert(0, "[c]" + temp_color);
 			temp_s = temp_s.Insert(temp_s.Length, "[-][/c]");
-			temp_word.Replace(temp_target, temp_s);
 			replace.Add(temp_word);
 			word.Add(temp_word.Replace(temp_target, temp_s));
 		}
