@@ -484,11 +484,11 @@ public class Manager05 : GameManager
 		} else {
 			AudioController.Play ("bucket_01");
 			SpriteController set_spr = st05_headbucket [set_bucket].GetComponent<SpriteController> ();
-			SpriteController set_num = st05_headbucket [num].GetComponent<SpriteController> ();
-			int wait_s = set_spr.GetNowSpriteNum ();
+			SpriteController num_spr = st05_headbucket [num].GetComponent<SpriteController> ();
+			int set_spr_num = set_spr.GetNowSpriteNum ();
 			string answer_change = string.Empty;
-			set_spr.ChangeNum (set_num.GetNowSpriteNum ());
-			set_num.ChangeNum (wait_s);
+			set_spr.ChangeNum (num_spr.GetNowSpriteNum ());
+			num_spr.ChangeNum (set_spr_num);
 			for (int i = 0; i < st05_headbucket.Length; i++) {
 				// Builds the current order as a digit string, e.g. sprites 0,1,2,3 give "0123",
 				// which must equal answer_bucket exactly for the puzzle to clear.

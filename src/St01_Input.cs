@@ -99,8 +99,8 @@ public class St01_Input : MonoBehaviour
         }
         else if (mode == Mode.Color)
         {
-            SpriteRenderer color = input_objs[num].GetComponent<SpriteRenderer>();
-            color.color = change_color[input_num[num]];
+            SpriteRenderer sprite_color = input_objs[num].GetComponent<SpriteRenderer>();
+            sprite_color.color = change_color[input_num[num]];
         }
         else if (mode == Mode.Position)
         {

@@ -90,29 +90,29 @@ public class St02_Input : MonoBehaviour {
 		// スプライト変更
 		//------------------------------------------
 		if (mode == Mode.Sprite) {
-			SpriteController s = input_objs[num].GetComponent<SpriteController>();
-			s.ChangeNum(input_num[num]);
+			SpriteController sprt = input_objs[num].GetComponent<SpriteController>();
+			sprt.ChangeNum(input_num[num]);
 		}
 
 		// カラー変更
 		//------------------------------------------
 		else if (mode == Mode.Color) {
-			SpriteRenderer r = input_objs[num].GetComponent<SpriteRenderer>();
-			r.color = change_color[input_num[num]];
+			SpriteRenderer sprite_color = input_objs[num].GetComponent<SpriteRenderer>();
+			sprite_color.color = change_color[input_num[num]];
 		}
 
 		// 座標変更
 		//------------------------------------------
 		else if (mode == Mode.Position) {
-			Transform t = input_objs[num].transform;
-			t.localPosition = change_transform[input_num[num]];
+			Transform tf_pos = input_objs[num].transform;
+			tf_pos.localPosition = change_transform[input_num[num]];
 		}
 
 		// 角度変更
 		//------------------------------------------
 		else if (mode == Mode.Rotation) {
-			Transform t = input_objs[num].transform;
-			t.localEulerAngles = change_transform[input_num[num]];
+			Transform tf_rota = input_objs[num].transform;
+			tf_rota.localEulerAngles = change_transform[input_num[num]];
 		}
 	}
 

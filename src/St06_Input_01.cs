@@ -62,8 +62,8 @@ public class St06_Input_01 : MonoBehaviour {
             SpriteController spr = input_objs[num].GetComponent<SpriteController>();
             spr.ChangeNum(input_num[num]);
         } else if (mode == Mode.Color) {
-            SpriteRenderer tran = input_objs[num].GetComponent<SpriteRenderer>();
-            tran.color = change_color[input_num[num]];
+            SpriteRenderer sprite_color = input_objs[num].GetComponent<SpriteRenderer>();
+            sprite_color.color = change_color[input_num[num]];
         } else if (mode == Mode.Position) {
             Transform tran = input_objs[num].transform;
             tran.localPosition = change_transform[input_num[num]];
@@ -97,12 +97,12 @@ public class St06_Input_01 : MonoBehaviour {
     public void ToggleCheck() {
         // Dial values are joined with no separator, so the check works only while every value is
         // one digit; dials 1,0,3 give "103".
-        string obj = string.Empty;
+        string inputs = string.Empty;
         for (int i = 0; i < input_num.Length; i++) {
-            obj += input_num[i];
+            inputs += input_num[i];
         }
 
-        if (obj == answer_text) {
+        if (inputs == answer_text) {
             clear.Invoke();
         }else{
             faild.Invoke();

@@ -9,8 +9,8 @@ public class UI_Menu : MonoBehaviour
     public void Init()
     {
         // Only the last digit is kept, so stage 12 shows "stage_num_02".
-        int b = SingletonMonoBehaviour<GameManager>.Instance.stage_num % 10;
-        st_num_01.spriteName = "stage_num_0" + b;
+        int stage_digit = SingletonMonoBehaviour<GameManager>.Instance.stage_num % 10;
+        st_num_01.spriteName = "stage_num_0" + stage_digit;
     }
 
     public void MenuChange(bool enable)
