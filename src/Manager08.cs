@@ -469,7 +469,7 @@ public class Manager08 : GameManager {
 	public void UseIceKey(){
 		if(base.item.item_state.Contains("item_key_03")){
 			ItemUse("item_key_03");
-			StartCoroutine(Fuck());
+			StartCoroutine(PutIceKeyInCooler());
 		}else if(st08_icekey_02.GetComponent<SpriteRenderer>().enabled){
 			st08_icekey_02.GetComponent<SpriteRenderer>().enabled = false;
 			GetKey04();
@@ -930,7 +930,7 @@ public class Manager08 : GameManager {
 	/// <summary>
 	/// Shows the key inside the cooler and closes the lid; UseIceKey can later take it back.
 	/// </summary>
-	IEnumerator Fuck(){
+	IEnumerator PutIceKeyInCooler(){
 		EventMode(true);
 		st08_icekey_02.GetComponent<SpriteRenderer>().enabled = true;
 		yield return new WaitForSeconds(0.5f);
