@@ -113,7 +113,7 @@ public class St07_Input_01 : MonoBehaviour
 			
 			input_num [i] = 0;
 
-			if (mode == 0) {
+			if (mode == Mode.Sprite) {
                 input_objs[i].GetComponent<SpriteController>().ChangeNum(0);
 			} else if (mode == Mode.Color) {
                 input_objs[i].GetComponent<SpriteRenderer>().color = change_color [0];

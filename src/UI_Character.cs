@@ -14,7 +14,7 @@ public class UI_Character : MonoBehaviour {
 		"コン", "バタアシ", "サンタ", "トナカイ", "タコ美", "ルカ", "ハムスケ", string.Empty,
 	};
 	static readonly string[] positions = { "left", "center", "right" };
-	SelectCharacter[] shown = new SelectCharacter[3];
+	SelectCharacter[] shown = new SelectCharacter[positions.Length];
 
 	public string CharacterName(SelectCharacter chara) {
 		return chara_names[(int)chara];
