@@ -92,7 +92,7 @@ public class Manager01 : GameManager
 
     protected override IEnumerator Start()
     {
-        yield return StartCoroutine((base.Start()));
+        yield return StartCoroutine(base.Start());
 
         AudioController.PlayMusic("bgm01");
 
